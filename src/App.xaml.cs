@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace IxsaTor
+{
+	public partial class App : Application
+	{
+	}
+}

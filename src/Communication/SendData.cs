@@ -1,0 +1,18 @@
+namespace IxsaTor.Communication
+{
+  /// <summary>
+  /// Data's runtime type must match Type: ESCEnable needs bool, RC needs ControllValues,
+  /// PIDParameter needs PIDParameters, Request needs SendDataType.
+  /// </summary>
+  internal class SendData
+  {
+    public SendDataType Type;
+    public object Data;
+
+    public SendData(SendDataType type, object data)
+    {
+      this.Type = type;
+      this.Data = data;
+    }
+  }
+}

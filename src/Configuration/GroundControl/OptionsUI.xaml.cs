@@ -1,0 +1,103 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.IO.Ports;
+
+namespace IxsaTor.Configuration.GroundControl
+{
+    /// <summary>
+    /// Interaction logic for ConfigUI.xaml
+    /// </summary>
+    public partial class OptionsUI : Window
+    {
+        GeneralConfig general;
+        SerialConfig serial;
+
+        public OptionsUI()
+        {
+            InitializeComponent();
+
+            //Add ports to combobox
+            String[] ports = SerialPort.GetPortNames();
+            foreach (String port in ports)
+            {
+                this.cbPort.Items.Add(port);
+            }
+
+            this.LoadConfig(ConfigType.Serial);
+        }
+
+        /// <summary>
+        /// Only the serial page is loaded; other types are ignored, so the General Load button has
+        /// no effect.
+        /// </summary>
+        private void LoadConfig(ConfigType type)
+        {
+            switch (type)
+            {
+                case ConfigType.Serial:
+                    this.serial = ConfigurationManager.CurrentSerialConfig;
+
+                    // Port text is set even if it is not in the detected list, since the box is
+                    // editable.
+                    this.cbPort.Text = this.serial.Port;
+                    this.cbBaudrate.Text = this.serial.Baudrate.ToString();
+                    this.tb_SerialSendInterval.Text = this.serial.SendInterval.ToString();
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        #region General Settings
+
+        /// <summary>
+        /// A fresh config is built from the form, so any general settings not on this page are
+        /// reset to defaults on save.
+        /// </summary>
+        private void btSaveGeneral_Click(object sender, RoutedEventArgs e)
+        {
+            this.general = new GeneralConfig();
+
+            this.general.ShowConsole = this.cbShowConsole.IsChecked.Value;
+
+            ConfigurationManager.Save(this.general);
+        }
+
+        private void btLoadGeneral_Click(object sender, RoutedEventArgs e)
+        {
+            this.LoadConfig(ConfigType.General);
+        }
+
+        #endregion
+
+        #region Serial
+
+        private void btSaveSerial_Click(object sender, RoutedEventArgs e)
+        {
+            this.serial = new SerialConfig();
+
+            this.serial.Port = this.cbPort.Text;
+            // Convert.ToInt32 throws FormatException on non-numeric text, and nothing is saved in
+            // that case.
+            this.serial.Baudrate = Convert.ToInt32(this.cbBaudrate.Text);
+            // Send interval is taken in the same unit as the stored config; an empty box throws
+            // before saving.
+            this.serial.SendInterval = Convert.ToInt32(this.tb_SerialSendInterval.Text);
+
+            ConfigurationManager.Save(this.serial);
+        }
+
+        private void btLoadSerial_Click(object sender, RoutedEventArgs e)
+        {
+            this.LoadConfig(ConfigType.Serial);
+        }
+
+        #endregion
+
+        private void btLoadGeneral_Click_1(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}
