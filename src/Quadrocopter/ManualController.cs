@@ -39,7 +39,7 @@ namespace IxsaTor.Quadrocopter
             // Maps 0..max to -pi..pi, then shifts by pi, so throttle spans 0..2pi; e.g. half
             // deflection gives pi.
             this.Values.Speed = (float)(((float)this.js.PositionAxisR * 2 / jc.MaxAxisR - 1) * System.Math.PI) + (float)System.Math.PI;
-            this.Values.Yaw = (float)(((float)this.js.PositionAxisZ * 2 / jc.MaxAxisU - 1) * System.Math.PI);
+            this.Values.Yaw = (float)(((float)this.js.PositionAxisZ * 2 / jc.MaxAxisZ - 1) * System.Math.PI);
             this.Values.Pitch = (float)(((float)this.js.PositionAxisY * 2 / jc.MaxAxisY - 1) * System.Math.PI);
             this.Values.Roll = (float)(((float)this.js.PositionAxisX * 2 / jc.MaxAxisX - 1) * System.Math.PI);
 
