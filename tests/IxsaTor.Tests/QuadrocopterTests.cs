@@ -121,7 +121,7 @@ namespace IxsaTor.Tests
     [Fact]
     public void The_joystick_steers_the_copter()
     {
-      ConfigurationManager.Save(new ControllerConfig() { intervalTime = 100 });
+      ConfigurationManager.Save(new ControllerConfig() { intervalTime = 1000 });
       this.Connect();
 
       // X right, Y forward, Z right, R full throttle.
