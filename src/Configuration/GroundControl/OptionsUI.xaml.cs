@@ -57,7 +57,7 @@ namespace IxsaTor.Configuration.GroundControl
         /// </summary>
         private void btSaveGeneral_Click(object sender, RoutedEventArgs e)
         {
-            this.general = new GeneralConfig();
+            this.general = new GeneralConfig() { UIRefreshRate = GeneralConfig.DefaultUIRefreshRate };
 
             this.general.ShowConsole = this.cbShowConsole.IsChecked.Value;
 
