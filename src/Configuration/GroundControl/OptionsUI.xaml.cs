@@ -75,14 +75,19 @@ namespace IxsaTor.Configuration.GroundControl
 
         private void btSaveSerial_Click(object sender, RoutedEventArgs e)
         {
+            // Non-numeric or empty text in either box is refused, and nothing is saved in that case.
+            int number;
+            if (!Int32.TryParse(this.cbBaudrate.Text, out number) || !Int32.TryParse(this.tb_SerialSendInterval.Text, out number))
+            {
+                MessageBox.Show("Baud rate and send interval must be whole numbers.");
+                return;
+            }
+
             this.serial = new SerialConfig();
 
             this.serial.Port = this.cbPort.Text;
-            // Convert.ToInt32 throws FormatException on non-numeric text, and nothing is saved in
-            // that case.
             this.serial.Baudrate = Convert.ToInt32(this.cbBaudrate.Text);
-            // Send interval is taken in the same unit as the stored config; an empty box throws
-            // before saving.
+            // Send interval is taken in the same unit as the stored config.
             this.serial.SendInterval = Convert.ToInt32(this.tb_SerialSendInterval.Text);
 
             ConfigurationManager.Save(this.serial);
