@@ -33,11 +33,21 @@ namespace IxsaTor.Configuration.Quadrocopter
     }
 
     /// <summary>
-    /// Parses with the current culture, not en-us. Text that is not a number throws before any gain
-    /// is changed. Only the in-memory gains change here.
+    /// Parses with the current culture, not en-us. Text that is not a number is refused before any
+    /// gain is changed. Only the in-memory gains change here.
     /// </summary>
     private void btSavePID_Click(object sender, RoutedEventArgs e)
     {
+      double gain;
+      foreach (TextBox box in new TextBox[] { tb_YawP, tb_YawI, tb_YawD, tb_PitchP, tb_PitchI, tb_PitchD, tb_RollP, tb_RollI, tb_RollD })
+      {
+        if (!Double.TryParse(box.Text, out gain))
+        {
+          MessageBox.Show("Every gain must be a number.");
+          return;
+        }
+      }
+
       // Each array is ordered P, I, D for its axis.
       float[] paramYaw = new float[3]{
         (float) Convert.ToDouble(tb_YawP.Text), 
