@@ -213,9 +213,13 @@ namespace IxsaTor
                 this.btn_connect.IsEnabled = false;
                 this.btn_disconnect.IsEnabled = true;
                 this.btn_enableESCs.IsEnabled = true;
+                this.btn_sendPID.IsEnabled = true;
+                this.btn_getPID.IsEnabled = true;
 
                 this.topMenuQuadroConnect.IsEnabled = false;
                 this.topMenuQuadroDisconnect.IsEnabled = true;
+                this.topMenuQuadroEnableESCs.IsEnabled = true;
+                this.topMenuQuadroDisableESCs.IsEnabled = true;
 
             }
             else
@@ -237,9 +241,13 @@ namespace IxsaTor
             this.btn_disconnect.IsEnabled = false;
             this.btn_enableESCs.IsEnabled = false;
             this.btn_disableESCs.IsEnabled = false;
+            this.btn_sendPID.IsEnabled = false;
+            this.btn_getPID.IsEnabled = false;
 
             this.topMenuQuadroConnect.IsEnabled = true;
             this.topMenuQuadroDisconnect.IsEnabled = false;
+            this.topMenuQuadroEnableESCs.IsEnabled = false;
+            this.topMenuQuadroDisableESCs.IsEnabled = false;
 
             tblSerialStatus.Text = String.Format("Serial: {0} Baudrate {1}  Not connected", ConfigurationManager.CurrentSerialConfig.Port, ConfigurationManager.CurrentSerialConfig.Baudrate);
         }
