@@ -376,7 +376,7 @@ namespace IxsaTor
             // ratio of the current size to that size. For example, 1920 x 1080 gives scale factors
             // of 1.5 and about 1.055. The two axes are scaled separately, so the aspect ratio is
             // not kept.
-            scaleTransform = new ScaleTransform(this.Width / 1280, this.Height / 1024);
+            scaleTransform = new ScaleTransform(this.ActualWidth / 1280, this.ActualHeight / 1024);
             this.mainGrid.LayoutTransform = scaleTransform;
 
         }
@@ -387,7 +387,7 @@ namespace IxsaTor
         /// </summary>
         private void Window_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            scaleTransform = new ScaleTransform(this.Width / 1280, this.Height / 1024);
+            scaleTransform = new ScaleTransform(this.ActualWidth / 1280, this.ActualHeight / 1024);
             this.mainGrid.LayoutTransform = scaleTransform;
 
         }
