@@ -112,6 +112,7 @@ namespace IxsaTor.Quadrocopter
             this.DisableESCs();
             this.serial.Close();
             this.IsAvaliable = false;
+            QuadrocopterConfig.pidParameters.PropertyChanged -= this.pidParameters_PropertyChanged;
         }
         public void EnableESCs()
         {
