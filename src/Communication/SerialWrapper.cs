@@ -52,11 +52,13 @@ namespace IxsaTor.Communication
     }
 
     /// <summary>
-    /// Requires a prior Open call, because serial is null until then.
+    /// Requires a prior Open call; serial stays null when Open could not create the port, as for
+    /// an empty port name or a baud rate of 0.
     /// </summary>
     public void Close()
     {
-      this.serial.Close(); // Close serial port
+      if (this.serial != null)
+        this.serial.Close(); // Close serial port
       this.Opened = false; // Port is closed
     }
 

@@ -56,10 +56,13 @@ namespace IxsaTor.Tests
       this.Connect();
     }
 
-    [Fact]
-    public void A_port_that_does_not_open_leaves_the_copter_unavailable()
+    [Theory]
+    [InlineData(9600)]
+    // A baud rate that the port refuses before it is created.
+    [InlineData(0)]
+    public void A_port_that_does_not_open_leaves_the_copter_unavailable(int baudrate)
     {
-      ConfigurationManager.Save(new SerialConfig() { Port = Path.Combine(this.Folder, "ttyNone"), Baudrate = 9600, SendInterval = 200 });
+      ConfigurationManager.Save(new SerialConfig() { Port = Path.Combine(this.Folder, "ttyNone"), Baudrate = baudrate, SendInterval = 200 });
 
       this.quadrocopter.Enable();
       Assert.False(this.quadrocopter.IsAvaliable);
