@@ -76,8 +76,8 @@ namespace IxsaTor.Configuration.GroundControl
         private void btSaveSerial_Click(object sender, RoutedEventArgs e)
         {
             // Non-numeric or empty text in either box is refused, and nothing is saved in that case.
-            int number;
-            if (!Int32.TryParse(this.cbBaudrate.Text, out number) || !Int32.TryParse(this.tb_SerialSendInterval.Text, out number))
+            int baudrate, sendInterval;
+            if (!Int32.TryParse(this.cbBaudrate.Text, out baudrate) || !Int32.TryParse(this.tb_SerialSendInterval.Text, out sendInterval))
             {
                 MessageBox.Show("Baud rate and send interval must be whole numbers.");
                 return;
@@ -86,9 +86,9 @@ namespace IxsaTor.Configuration.GroundControl
             this.serial = new SerialConfig();
 
             this.serial.Port = this.cbPort.Text;
-            this.serial.Baudrate = Convert.ToInt32(this.cbBaudrate.Text);
+            this.serial.Baudrate = baudrate;
             // Send interval is taken in the same unit as the stored config.
-            this.serial.SendInterval = Convert.ToInt32(this.tb_SerialSendInterval.Text);
+            this.serial.SendInterval = sendInterval;
 
             ConfigurationManager.Save(this.serial);
         }
