@@ -63,75 +63,75 @@ namespace IxsaTor
             this.looptimePointCollection = new LoopTimePointCollection();
             // Each series gets its own data source over the shared point collection. X is the
             // point time converted by that chart's date axis, and Y selects one field.
-            var looptimeSource = new EnumerableDataSource<LoopTimePoint>((System.Collections.Generic.IEnumerable<LoopTimePoint>)this.looptimePointCollection);
-            looptimeSource.SetXMapping((p) => this.loopTime_dateAxis.ConvertToDouble((p as LoopTimePoint).Date));
-            looptimeSource.SetYMapping((p) => (p as LoopTimePoint).LoopTime);
+            var looptimeSource = new EnumerableDataSource<LoopTimePoint>(this.looptimePointCollection);
+            looptimeSource.SetXMapping((p) => this.loopTime_dateAxis.ConvertToDouble(p.Date));
+            looptimeSource.SetYMapping((p) => p.LoopTime);
             plotter_loopTime.AddLineGraph(looptimeSource, Colors.Green, 2, "LoopTime");
             #endregion
 
             #region ANGLES
             this.anglePointCollection = new AnglePointCollection();
 
-            var angleYawsource = new EnumerableDataSource<AnglePoint>((System.Collections.Generic.IEnumerable<AnglePoint>)this.anglePointCollection);
-            angleYawsource.SetXMapping((p) => this.angle_dateAxis.ConvertToDouble((p as AnglePoint).Date));
-            angleYawsource.SetYMapping((p) => (p as AnglePoint).Angle.Yaw);
+            var angleYawsource = new EnumerableDataSource<AnglePoint>(this.anglePointCollection);
+            angleYawsource.SetXMapping((p) => this.angle_dateAxis.ConvertToDouble(p.Date));
+            angleYawsource.SetYMapping((p) => p.Angle.Yaw);
             plotter_angle.AddLineGraph(angleYawsource, Colors.Red, 1, "Yaw");
 
-            var anglePitchsource = new EnumerableDataSource<AnglePoint>((System.Collections.Generic.IEnumerable<AnglePoint>)this.anglePointCollection);
-            anglePitchsource.SetXMapping((p) => this.angle_dateAxis.ConvertToDouble((p as AnglePoint).Date));
-            anglePitchsource.SetYMapping((p) => (p as AnglePoint).Angle.Pitch);
+            var anglePitchsource = new EnumerableDataSource<AnglePoint>(this.anglePointCollection);
+            anglePitchsource.SetXMapping((p) => this.angle_dateAxis.ConvertToDouble(p.Date));
+            anglePitchsource.SetYMapping((p) => p.Angle.Pitch);
             plotter_angle.AddLineGraph(anglePitchsource, Colors.Green, 1, "Pitch");
 
-            var angleRollsource = new EnumerableDataSource<AnglePoint>((System.Collections.Generic.IEnumerable<AnglePoint>)this.anglePointCollection);
-            angleRollsource.SetXMapping((p) => this.angle_dateAxis.ConvertToDouble((p as AnglePoint).Date));
-            angleRollsource.SetYMapping((p) => (p as AnglePoint).Angle.Roll);
+            var angleRollsource = new EnumerableDataSource<AnglePoint>(this.anglePointCollection);
+            angleRollsource.SetXMapping((p) => this.angle_dateAxis.ConvertToDouble(p.Date));
+            angleRollsource.SetYMapping((p) => p.Angle.Roll);
             plotter_angle.AddLineGraph(angleRollsource, Colors.Blue, 1, "Roll");
 
             #endregion
 
             #region INPUTS
             this.inputPointCollection = new InputPointCollection();
-            var speedCollection = new EnumerableDataSource<InputPoint>((System.Collections.Generic.IEnumerable<InputPoint>)this.inputPointCollection);
-            speedCollection.SetXMapping((p) => this.input_dateAxis.ConvertToDouble((p as InputPoint).Date));
-            speedCollection.SetYMapping((p) => (p as InputPoint).ControllValues.Speed);
+            var speedCollection = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            speedCollection.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            speedCollection.SetYMapping((p) => p.ControllValues.Speed);
             plotter_input.AddLineGraph(speedCollection, Colors.Yellow, 1, "Speed");
 
 
-            var yawEuler = new EnumerableDataSource<InputPoint>((System.Collections.Generic.IEnumerable<InputPoint>)this.inputPointCollection);
-            yawEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble((p as InputPoint).Date));
-            yawEuler.SetYMapping((p) => (p as InputPoint).ControllValues.Yaw);
+            var yawEuler = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            yawEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            yawEuler.SetYMapping((p) => p.ControllValues.Yaw);
             plotter_input.AddLineGraph(yawEuler, Colors.Red, 1, "Yaw");
 
-            var pitchEuler = new EnumerableDataSource<InputPoint>((System.Collections.Generic.IEnumerable<InputPoint>)this.inputPointCollection);
-            pitchEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble((p as InputPoint).Date));
-            pitchEuler.SetYMapping((p) => (p as InputPoint).ControllValues.Pitch);
+            var pitchEuler = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            pitchEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            pitchEuler.SetYMapping((p) => p.ControllValues.Pitch);
             plotter_input.AddLineGraph(pitchEuler, Colors.Green, 1, "Pitch");
 
 
-            var rollEuler = new EnumerableDataSource<InputPoint>((System.Collections.Generic.IEnumerable<InputPoint>)this.inputPointCollection);
-            rollEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble((p as InputPoint).Date));
-            rollEuler.SetYMapping((p) => (p as InputPoint).ControllValues.Roll);
+            var rollEuler = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            rollEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            rollEuler.SetYMapping((p) => p.ControllValues.Roll);
             plotter_input.AddLineGraph(rollEuler, Colors.Blue, 1, "Roll");
             #endregion
 
             #region PID
             this.pidPointCollection = new PIDPointCollection();
 
-            var pidYawsource = new EnumerableDataSource<PIDPoint>((System.Collections.Generic.IEnumerable<PIDPoint>)this.pidPointCollection);
-            pidYawsource.SetXMapping((p) => this.pid_dateAxis.ConvertToDouble((p as PIDPoint).Date));
+            var pidYawsource = new EnumerableDataSource<PIDPoint>(this.pidPointCollection);
+            pidYawsource.SetXMapping((p) => this.pid_dateAxis.ConvertToDouble(p.Date));
             // PIDValues is indexed as 0 for yaw, 1 for pitch and 2 for roll. The same order is
             // used by the labels and bars in refreshTimer_Tick.
-            pidYawsource.SetYMapping((p) => (p as PIDPoint).PIDValues[0]);
+            pidYawsource.SetYMapping((p) => p.PIDValues[0]);
             plotter_pid.AddLineGraph(pidYawsource, Colors.Red, 1, "Yaw");
 
-            var pidPitchsource = new EnumerableDataSource<PIDPoint>((System.Collections.Generic.IEnumerable<PIDPoint>)this.pidPointCollection);
-            pidPitchsource.SetXMapping((p) => this.pid_dateAxis.ConvertToDouble((p as PIDPoint).Date));
-            pidPitchsource.SetYMapping((p) => (p as PIDPoint).PIDValues[1]);
+            var pidPitchsource = new EnumerableDataSource<PIDPoint>(this.pidPointCollection);
+            pidPitchsource.SetXMapping((p) => this.pid_dateAxis.ConvertToDouble(p.Date));
+            pidPitchsource.SetYMapping((p) => p.PIDValues[1]);
             plotter_pid.AddLineGraph(pidPitchsource, Colors.Green, 1, "Pitch");
 
-            var pidRollsource = new EnumerableDataSource<PIDPoint>((System.Collections.Generic.IEnumerable<PIDPoint>)this.pidPointCollection);
-            pidRollsource.SetXMapping((p) => this.pid_dateAxis.ConvertToDouble((p as PIDPoint).Date));
-            pidRollsource.SetYMapping((p) => (p as PIDPoint).PIDValues[2]);
+            var pidRollsource = new EnumerableDataSource<PIDPoint>(this.pidPointCollection);
+            pidRollsource.SetXMapping((p) => this.pid_dateAxis.ConvertToDouble(p.Date));
+            pidRollsource.SetYMapping((p) => p.PIDValues[2]);
             plotter_pid.AddLineGraph(pidRollsource, Colors.Blue, 1, "Roll");
 
             #endregion
@@ -274,10 +274,10 @@ namespace IxsaTor
             // on to the labels and charts below.
             try
             {
-                pbCtrlSpeed.Value = (double)quadrocopter.controller.Values.Speed;
-                pbCtrlYaw.Value = (double)quadrocopter.controller.Values.Yaw;
-                pbCtrlPitch.Value = (double)quadrocopter.controller.Values.Pitch;
-                pbCtrlRoll.Value = (double)quadrocopter.controller.Values.Roll;
+                pbCtrlSpeed.Value = quadrocopter.controller.Values.Speed;
+                pbCtrlYaw.Value = quadrocopter.controller.Values.Yaw;
+                pbCtrlPitch.Value = quadrocopter.controller.Values.Pitch;
+                pbCtrlRoll.Value = quadrocopter.controller.Values.Roll;
             }
             catch (Exception)
             {
@@ -327,7 +327,7 @@ namespace IxsaTor
             // LoopTime is shown in microseconds, and the cast truncates the millisecond part. For
             // example, 2500 becomes "2500 µs = 2ms".
             lbArduLoopTime.Content = quadrocopter.LoopTime + " µs = " + (int)(quadrocopter.LoopTime / 1000) + "ms";
-            var looptimePoint = new LoopTimePoint((float)quadrocopter.LoopTime, DateTime.Now);
+            var looptimePoint = new LoopTimePoint(quadrocopter.LoopTime, DateTime.Now);
             this.looptimePointCollection.Add(looptimePoint);
 
             #endregion
