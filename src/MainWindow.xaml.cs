@@ -91,27 +91,27 @@ namespace IxsaTor
 
             #region INPUTS
             this.inputPointCollection = new InputPointCollection();
-            var speedCollection = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
-            speedCollection.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
-            speedCollection.SetYMapping((p) => p.ControllValues.Speed);
-            plotter_input.AddLineGraph(speedCollection, Colors.Yellow, 1, "Speed");
+            var inputSpeedsource = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            inputSpeedsource.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            inputSpeedsource.SetYMapping((p) => p.ControllValues.Speed);
+            plotter_input.AddLineGraph(inputSpeedsource, Colors.Yellow, 1, "Speed");
 
 
-            var yawEuler = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
-            yawEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
-            yawEuler.SetYMapping((p) => p.ControllValues.Yaw);
-            plotter_input.AddLineGraph(yawEuler, Colors.Red, 1, "Yaw");
+            var inputYawsource = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            inputYawsource.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            inputYawsource.SetYMapping((p) => p.ControllValues.Yaw);
+            plotter_input.AddLineGraph(inputYawsource, Colors.Red, 1, "Yaw");
 
-            var pitchEuler = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
-            pitchEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
-            pitchEuler.SetYMapping((p) => p.ControllValues.Pitch);
-            plotter_input.AddLineGraph(pitchEuler, Colors.Green, 1, "Pitch");
+            var inputPitchsource = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            inputPitchsource.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            inputPitchsource.SetYMapping((p) => p.ControllValues.Pitch);
+            plotter_input.AddLineGraph(inputPitchsource, Colors.Green, 1, "Pitch");
 
 
-            var rollEuler = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
-            rollEuler.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
-            rollEuler.SetYMapping((p) => p.ControllValues.Roll);
-            plotter_input.AddLineGraph(rollEuler, Colors.Blue, 1, "Roll");
+            var inputRollsource = new EnumerableDataSource<InputPoint>(this.inputPointCollection);
+            inputRollsource.SetXMapping((p) => this.input_dateAxis.ConvertToDouble(p.Date));
+            inputRollsource.SetYMapping((p) => p.ControllValues.Roll);
+            plotter_input.AddLineGraph(inputRollsource, Colors.Blue, 1, "Roll");
             #endregion
 
             #region PID
