@@ -355,20 +355,20 @@ namespace IxsaTor
         }
 
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void btn_sendPID_Click(object sender, RoutedEventArgs e)
         {
             // Sends the PID parameters currently held in QuadrocopterConfig.
             quadrocopter.SetPID(QuadrocopterConfig.pidParameters);
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void btn_getPID_Click(object sender, RoutedEventArgs e)
         {
             quadrocopter.GetPID();
         }
 
 
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void btn_fullscreen_Click(object sender, RoutedEventArgs e)
         {
             WindowStyle = WindowStyle.None;
             WindowState = WindowState.Maximized;
