@@ -6,7 +6,7 @@ using System.IO.Ports;
 namespace IxsaTor.Configuration.GroundControl
 {
     /// <summary>
-    /// Interaction logic for ConfigUI.xaml
+    /// Interaction logic for OptionsUI.xaml
     /// </summary>
     public partial class OptionsUI : Window
     {

@@ -6,7 +6,7 @@ using IxsaTor.Quadrocopter;
 namespace IxsaTor.Configuration.Quadrocopter
 {
   /// <summary>
-  /// Interaction logic for ConfigUI.xaml
+  /// Interaction logic for QuadroConfigUI.xaml
   /// </summary>
   public partial class QuadroConfigUI : Window
   {
