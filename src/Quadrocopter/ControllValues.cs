@@ -15,8 +15,7 @@ namespace IxsaTor.Quadrocopter
 				if (value != _speed)
 				{
 					_speed = value;
-					PropertyChangedEventArgs e = new PropertyChangedEventArgs("Speed");
-					this.OnPropertyChanged(e);
+					this.OnPropertyChanged(new PropertyChangedEventArgs("Speed"));
 				}
 			}
 		}
@@ -30,8 +29,7 @@ namespace IxsaTor.Quadrocopter
 				if (value != _yaw)
 				{
 					_yaw = value;
-					PropertyChangedEventArgs e = new PropertyChangedEventArgs("Yaw");
-					this.OnPropertyChanged(e);
+					this.OnPropertyChanged(new PropertyChangedEventArgs("Yaw"));
 				}
 			}
 		}
@@ -45,8 +43,7 @@ namespace IxsaTor.Quadrocopter
 				if (value != _pitch)
 				{
 					_pitch = value;
-					PropertyChangedEventArgs e = new PropertyChangedEventArgs("Pitch");
-					this.OnPropertyChanged(e);
+					this.OnPropertyChanged(new PropertyChangedEventArgs("Pitch"));
 				}
 			}
 		}
@@ -61,8 +58,7 @@ namespace IxsaTor.Quadrocopter
 				if (value != _roll)
 				{
 					_roll = value;
-					PropertyChangedEventArgs e = new PropertyChangedEventArgs("Roll");
-					this.OnPropertyChanged(e);
+					this.OnPropertyChanged(new PropertyChangedEventArgs("Roll"));
 				}
 			}
 		}
@@ -73,13 +69,12 @@ namespace IxsaTor.Quadrocopter
 		/// </summary>
 		protected void OnPropertyChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler handler;
-            handler = this.PropertyChanged;
-            if ((handler != null))
+            PropertyChangedEventHandler handler = this.PropertyChanged;
+            if (handler != null)
             {
                 handler(this, e);
             }
         }
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
 	}
 }

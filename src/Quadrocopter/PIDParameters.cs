@@ -175,14 +175,13 @@ namespace IxsaTor.Quadrocopter
 		/// </summary>
 		protected void OnPropertyChanged(PropertyChangedEventArgs e)
 		{
-			PropertyChangedEventHandler handler;
-			handler = this.PropertyChanged;
-			if ((handler != null))
+			PropertyChangedEventHandler handler = this.PropertyChanged;
+			if (handler != null)
 			{
 				handler(this, e);
 			}
 		}
 		
-		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public event PropertyChangedEventHandler PropertyChanged;
 	}
 }
