@@ -46,13 +46,13 @@ namespace IxsaTor.Quadrocopter
             // NaN arises when a maximum is zero; compared via strings because NaN never equals
             // itself.
             if (this.Values.Speed.ToString() == float.NaN.ToString()) //Kontrolle ob NaN
-                this.Values.Speed = (float)0;
+                this.Values.Speed = 0;
             if (this.Values.Yaw.ToString() == float.NaN.ToString())
-                this.Values.Yaw = (float)0;
+                this.Values.Yaw = 0;
             if (this.Values.Pitch.ToString() == float.NaN.ToString())
-                this.Values.Pitch = (float)0;
+                this.Values.Pitch = 0;
             if (this.Values.Roll.ToString() == float.NaN.ToString())
-                this.Values.Roll = (float)0;
+                this.Values.Roll = 0;
         }
 
         public override void startControlling()
