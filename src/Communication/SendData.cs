@@ -2,7 +2,7 @@ namespace IxsaTor.Communication
 {
   /// <summary>
   /// Data's runtime type must match Type: ESCEnable needs bool, RC needs ControllValues,
-  /// PIDParameter needs PIDParameters, Request needs SendDataType.
+  /// PIDParameter needs PIDParameters, Request needs ReadDataType.
   /// </summary>
   internal class SendData
   {

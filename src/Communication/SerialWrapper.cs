@@ -242,7 +242,7 @@ namespace IxsaTor.Communication
               this.serial.Write('R'.ToString());
               // The enum value is cast to a char, so the byte sent is that numeric code, not the
               // enum name.
-              this.serial.Write(String.Concat(":", ((char)(SendDataType)this.WriteQueue[i].Data).ToString()));
+              this.serial.Write(String.Concat(":", ((char)(ReadDataType)this.WriteQueue[i].Data).ToString()));
 
               break;
           }
