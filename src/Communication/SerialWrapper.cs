@@ -75,13 +75,12 @@ namespace IxsaTor.Communication
         {
           // ReadLine blocks until NewLine arrives, so a partial line waits for the rest.
           string serialLine = this.serial.ReadLine();
-          char[] splittedData = serialLine.ToCharArray();
 
           ReadData data;
 
           // An empty line throws here, and the catch ends the loop. Bytes still buffered wait for
           // the next DataReceived.
-          switch (splittedData[0])
+          switch (serialLine[0])
           {
             // '+' = YPR value: Logged data
             case '+':
